@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GameModeSelect : MonoBehaviour {
+
+	public int skillLockNumber;
+}
