@@ -91,7 +91,7 @@ namespace UnityEngine
 
 		public void StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Engine.Call(this, methodName));
 
-		public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
+		public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Engine.clock + time));
 
 		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
 	}
@@ -215,15 +215,16 @@ namespace UnityEngine
 
 	public static class Engine
 	{
-		public class Routine { public MonoBehaviour owner; public IEnumerator body; public float wakeAt; public int frame; }
+		public class Routine { public MonoBehaviour owner; public IEnumerator body; public double wakeAt; public int frame; }
 
 		public static Action<string> loadLevel;
 		public static bool quit;
 		public static int frame;
+		internal static double clock;
 		internal static string level;
 		internal static AsyncOperation loading;
 		internal static List<Routine> routines = new List<Routine>();
-		internal static List<(MonoBehaviour owner, string method, float time)> invokes = new List<(MonoBehaviour, string, float)>();
+		internal static List<(MonoBehaviour owner, string method, double time)> invokes = new List<(MonoBehaviour, string, double)>();
 
 		public static object Call(Component target, string method) =>
 			target.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, Type.EmptyTypes)?.Invoke(target, null);
@@ -245,15 +246,16 @@ namespace UnityEngine
 		{
 			frame++;
 			Time.deltaTime = seconds * Time.timeScale;
-			Time.time += Time.deltaTime;
+			clock += Time.deltaTime;
+			Time.time = (float)clock;
 			foreach (var b in GameObject.scene.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<MonoBehaviour>()).ToList())
 				if (b.enabled) Try(() => Call(b, "Update"));
-			foreach (var i in invokes.Where(i => i.time <= Time.time).ToList())
+			foreach (var i in invokes.Where(i => i.time <= clock + 1e-6).ToList())
 			{
 				invokes.Remove(i);
 				Try(() => Call(i.owner, i.method));
 			}
-			foreach (var r in routines.Where(r => r.frame <= frame && r.wakeAt <= Time.time).ToList()) Step(r);
+			foreach (var r in routines.Where(r => r.frame <= frame && r.wakeAt <= clock + 1e-6).ToList()) Step(r);
 			if (level != null) Load();
 		}
 
@@ -264,7 +266,7 @@ namespace UnityEngine
 			Try(() => more = r.body.MoveNext());
 			if (!more) return;
 			r.frame = frame + 1;
-			r.wakeAt = Time.time + (r.body.Current is WaitForSeconds w ? w.seconds : 0f);
+			r.wakeAt = clock + (r.body.Current is WaitForSeconds w ? w.seconds : 0f);
 			routines.Add(r);
 		}
 

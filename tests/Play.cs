@@ -26,6 +26,12 @@ public abstract class Play
 
 	protected string Output => output.ToString();
 
+	protected static void Open(string scene)
+	{
+		PlayerPrefs.SetInt("Option_Sound", 1);
+		Game.Open(scene);
+	}
+
 	protected string Run(params string[] commands)
 	{
 		int start = output.GetStringBuilder().Length;

@@ -7,7 +7,7 @@ public class TitleTests : Play
 	[Fact]
 	public void OpeningTheTitleWritesTheFirstSaveAndShowsTheEpisodes()
 	{
-		Game.Open("Scene_Title");
+		Open("Scene_Title");
 		Assert.Equal(1, ObscuredPrefs.GetInt("CharacterID"));
 		Assert.Equal(101, ObscuredPrefs.GetInt("ClearEpisode2FloorNumber"));
 		Assert.Equal(1000f, ObscuredPrefs.GetFloat("Player1_UpgradeHp"));
