@@ -235,6 +235,10 @@ public class Option : MonoBehaviour
 			{
 			}
 		}
+		if(Common.Option_Language==3)
+			Localization.language = "French";
+		if(Common.Option_Language==4)
+			Localization.language = "German";
 	}
 	public void ChangeLanguage()
 	{
