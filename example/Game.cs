@@ -66,16 +66,15 @@ public static class Game
 	static void Send(string message, string[] args)
 	{
 		var name = message.Split('.');
-		bool heard = false;
 		foreach (var b in GameObject.scene.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<MonoBehaviour>()).ToList())
 		{
 			var method = b.GetType().GetMethods(Members).FirstOrDefault(m => m.Name == name[^1] && m.GetParameters().Length == args.Length);
 			if (method == null || (name.Length > 1 && b.GetType().Name != name[0])) continue;
-			heard = true;
 			var values = method.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType)).ToArray();
 			if (method.Invoke(b, values) is IEnumerator routine) b.StartCoroutine(routine);
+			return;
 		}
-		if (!heard) Console.WriteLine($"nothing here answers {message}");
+		Console.WriteLine($"nothing here answers {message}");
 	}
 
 	static void Set(string target, string value)
@@ -143,6 +142,10 @@ public static class Game
 		foreach (var name in new[] { "Loading", "PoolBoss", "Directional light", "MasterAudio" }) Make(name);
 		Add<Animator>("Loading");
 		Add<Light>("Directional light");
+		var ui = Make("UI").AddComponent<UI_Controller>();
+		Options();
+		Make("GoToScene").AddComponent<GoToScene>().sceneName = "Scene_MainMenu";
+		Make("AutoBattle").AddComponent<UIToggle>().onChange = ui.AutoBattle;
 		var player = Make("Player");
 		player.tag = "Player";
 		player.AddComponent<Animator>();
@@ -150,7 +153,6 @@ public static class Game
 		Make("GameModeSelect").AddComponent<GameModeSelect>();
 		Make("Conversation").AddComponent<Conversation>();
 		Hide(Under("Conversation", "conversationPanel"));
-		var ui = Make("UI").AddComponent<UI_Controller>();
 		Wire(ui, true);
 		var skillCamera = Make("SkillCamera");
 		skillCamera.AddComponent<Animation>();
@@ -186,9 +188,6 @@ public static class Game
 			"OverDriveStatIcon", "powerUpIcon", "speedUpIcon", "vinnetingDamage", "loadOn", "loadOff");
 		Wire(player.GetComponent<Player_Controller>(), false);
 		Wire(GameObject.Find("Conversation").GetComponent<Conversation>(), false);
-		Options();
-		Make("GoToScene").AddComponent<GoToScene>().sceneName = "Scene_MainMenu";
-		Make("AutoBattle").AddComponent<UIToggle>().onChange = ui.AutoBattle;
 	}
 
 	static Option Options()

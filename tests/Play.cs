@@ -43,5 +43,9 @@ public abstract class Play
 
 	protected static T Get<T>() => GameObject.scene.Select(o => o.GetComponent<T>()).First(c => c != null);
 
+	protected static string Text(string name) => Find(name).GetComponent<UILabel>().text;
+
+	protected static bool Shown(string name) => Find(name).activeInHierarchy;
+
 	protected static int Count(string text, string line) => text.Split('\n').Count(l => l.Trim() == line);
 }
