@@ -139,9 +139,10 @@ public static class Game
 
 	static void Battle()
 	{
-		foreach (var name in new[] { "Loading", "PoolBoss", "Directional light", "MasterAudio" }) Make(name);
 		Add<Animator>("Loading");
+		Make("PoolBoss");
 		Add<Light>("Directional light");
+		Make("MasterAudio");
 		var ui = Make("UI").AddComponent<UI_Controller>();
 		Options();
 		Make("GoToScene").AddComponent<GoToScene>().sceneName = "Scene_MainMenu";
@@ -151,11 +152,10 @@ public static class Game
 		player.AddComponent<Animator>();
 		player.AddComponent<Player_Controller>().playerName = "Player";
 		Make("GameModeSelect").AddComponent<GameModeSelect>();
-		Make("Conversation").AddComponent<Conversation>();
+		var conversation = Make("Conversation").AddComponent<Conversation>();
 		Hide(Under("Conversation", "conversationPanel"));
 		Wire(ui, true);
-		var skillCamera = Make("SkillCamera");
-		skillCamera.AddComponent<Animation>();
+		Add<Animation>("SkillCamera");
 		foreach (var camera in new[] { "mainCamera", "SkillCamera" })
 		{
 			Add<CC_LookupFilter>(camera);
@@ -187,7 +187,7 @@ public static class Game
 			"zoneClear", "massiveKill", "gameResultUI", "gameResult_NextStageBigButton", "gameResultMoodLight", "operatorPanel", "ballonText",
 			"OverDriveStatIcon", "powerUpIcon", "speedUpIcon", "vinnetingDamage", "loadOn", "loadOff");
 		Wire(player.GetComponent<Player_Controller>(), false);
-		Wire(GameObject.Find("Conversation").GetComponent<Conversation>(), false);
+		Wire(conversation, false);
 	}
 
 	static Option Options()
