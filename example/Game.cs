@@ -27,7 +27,7 @@ public static class Game
 	{
 		var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0) return;
-		try
+		Engine.Try(() =>
 		{
 			switch (words[0])
 			{
@@ -56,11 +56,7 @@ public static class Game
 					Send(words[0], words[1..]);
 					break;
 			}
-		}
-		catch (Exception e)
-		{
-			Console.WriteLine($"exception: {e.GetBaseException().GetType().Name}: {e.GetBaseException().Message}");
-		}
+		});
 	}
 
 	static void Send(string message, string[] args)
