@@ -558,12 +558,12 @@ public class Option : MonoBehaviour
 		if(Common.Option_VR==0 && Common.Option_ControllerType==0)
 		{
 			if(Common.screenSizeHeight>800)
-				Screen.SetResolution(Common.screenSizeWidth/2,Common.screenSizeHeight/2, true);
+				Screen.SetResolution(Common.screenSizeWidth,Common.screenSizeHeight, true);
 			else
 				Screen.SetResolution(Common.screenSizeWidth,Common.screenSizeHeight, true);
 		}
 		
-		QualitySettings.SetQualityLevel(1, true);
+		QualitySettings.SetQualityLevel(2, true);
 		
 		ObscuredPrefs.SetInt("Option_Quality", 2);
 		

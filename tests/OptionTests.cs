@@ -21,9 +21,10 @@ public class OptionTests : Play
 	}
 
 	[Theory]
-	[InlineData("QulityHigh", 0, 1080, "resolution 960x540", 1, 2)]
+	[InlineData("QulityHigh", 0, 1080, "resolution 1920x1080", 2, 2)]
+	[InlineData("QulityNormal", 0, 1080, "resolution 960x540", 1, 1)]
 	[InlineData("QulityNormal", 0, 720, "resolution 1280x720", 1, 1)]
-	[InlineData("QulityHigh", 1, 1080, null, 1, 2)]
+	[InlineData("QulityHigh", 1, 1080, null, 2, 2)]
 	[InlineData("QulityLow", 0, 1080, "resolution 480x270", 0, 0)]
 	[InlineData("QulityLow", 0, 720, "resolution 640x360", 0, 0)]
 	public void QualitySetsTheResolutionFromTheFirstScreenSize(string button, int vr, int height, string resolution, int level, int saved)
