@@ -205,6 +205,7 @@ public class UI_Title : MonoBehaviour {
 		Common.killEnemyNumbers = ObscuredPrefs.GetInt("killEnemyNumbers");
 		Common.killBossEnemyNumbers = ObscuredPrefs.GetInt("killBossEnemyNumbers");
 		Common.evadeSuccessNumbers = ObscuredPrefs.GetInt("evadeSuccessNumbers");
+		Common.massiveKillSuccessNumbers = ObscuredPrefs.GetInt("massiveKillSuccessNumbers");
 		Common.itemStorageDesroyNumbers = ObscuredPrefs.GetInt("itemStorageDesroyNumbers");
 		Common.upgradeSuccessNumbers = ObscuredPrefs.GetInt("upgradeSuccessNumbers");
 		Common.costumeBuyNumbers = ObscuredPrefs.GetInt("costumeBuyNumbers");
@@ -416,7 +417,7 @@ public class UI_Title : MonoBehaviour {
 	}
 
 	void CheckGodMode(){
-		if(Input.GetKey(KeyCode.Space) && !godMode){
+		if(Debug.isDebugBuild && Input.GetKey(KeyCode.Space) && !godMode){
 			godModeNumber ++;
 
 			if(godModeNumber == 4){

@@ -211,6 +211,7 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) => Console.WriteLine("log: " + message);
+		public static bool isDebugBuild;
 	}
 
 	public static class Engine

@@ -26,8 +26,10 @@ public class TitleButtonTests : Play
 		PlayerPrefs.SetInt("FirstPlay", 1);
 		PlayerPrefs.SetInt("Coin", 50);
 		PlayerPrefs.SetInt("CharacterID", 101);
+		PlayerPrefs.SetInt("massiveKillSuccessNumbers", 2);
 		Open("Scene_Title");
 		Assert.Equal(50, Common.ownCoin);
+		Assert.Equal(2, Common.massiveKillSuccessNumbers);
 		Assert.Equal(101, Common_CharacterDB.characterIDBackUp);
 		Assert.False(PlayerPrefs.data.ContainsKey("Player1_UpgradeHp"));
 		Assert.Contains("loaded Scene_MainMenu", Run("ButtonClickOn", "GameStart", "wait 1"));
@@ -85,10 +87,14 @@ public class TitleButtonTests : Play
 	}
 
 	[Fact]
-	public void TheSpaceKeyFourTimesASecondApartChargesCoinsAndOpensEveryStage()
+	public void TheSpaceKeyFourTimesASecondApartChargesCoinsAndOpensEveryStageInADebugBuildAlone()
 	{
 		Open("Scene_Title");
-		Run("ButtonClickOn", "key Space", "key Space", "wait 1", "key Space", "wait 1", "key Space", "wait 1");
+		string[] fourTimes = { "ButtonClickOn", "key Space", "wait 1", "key Space", "wait 1", "key Space", "wait 1", "key Space", "wait 1" };
+		Assert.DoesNotContain("sound", Run(fourTimes));
+		Assert.Equal(0, PlayerPrefs.GetInt("Coin"));
+		Debug.isDebugBuild = true;
+		Run("key Space", "key Space", "wait 1", "key Space", "wait 1", "key Space", "wait 1");
 		Assert.Equal(0, PlayerPrefs.GetInt("Coin"));
 		Run("key Space");
 		Assert.Equal(9999999, PlayerPrefs.GetInt("Coin"));
