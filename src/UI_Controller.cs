@@ -422,17 +422,14 @@ public class UI_Controller : MonoBehaviour
 	{
 		Common.GameProgressPlayer = true;
 
-		// Yield
 		yield return new WaitForSeconds(0.5f);
 
 		this.battleStart.SetActive(true);
 		base.StartCoroutine("StartBallon");
 
-		// Yield
 		yield return new WaitForSeconds(0.7f);
 
 		Common.GameProgress = true;
-		yield break;
 	}
 
 	private IEnumerator StartCameraAnimation()
@@ -450,19 +447,16 @@ public class UI_Controller : MonoBehaviour
 			}
 		}
 
-		// Yield
 		yield return new WaitForSeconds(0.3f);
 
 		this.battleReady.SetActive(true);
 
-		// Yield
 		yield return new WaitForSeconds(3f);
 
 		this.mainCamera.SetActive(true);
 		this.skillCamera.SetActive(false);
 
 		Common.GameProgressPlayer = true;
-		yield break;
 	}
 
 	private IEnumerator StartCameraAnimationConversation()
@@ -480,15 +474,12 @@ public class UI_Controller : MonoBehaviour
 			}
 		}
 
-		// Yield
 		yield return new WaitForSeconds(0.3f);
 
-		// Yield
 		yield return new WaitForSeconds(3f);
 
 		this.mainCamera.SetActive(true);
 		this.skillCamera.SetActive(false);
-		yield break;
 	}
 
 	private IEnumerator StartBallon()
@@ -544,7 +535,6 @@ public class UI_Controller : MonoBehaviour
 			yield return new WaitForSeconds(2.5f);
 			this.OperatorBallonShow(Localization.Get("OperatorStartText10"), 3.5f);
 		}
-		yield break;
 	}
 
 	public void BossAppear()
@@ -644,9 +634,7 @@ public class UI_Controller : MonoBehaviour
 	{
 		this.loadScreen.SetTrigger("LoadEnd");
 
-		// Yield
 		yield return new WaitForSeconds(0.4f);
-		yield break;
 	}
 
 	public void BattleReadyClose()
@@ -738,10 +726,8 @@ public class UI_Controller : MonoBehaviour
 		this.CaptionView(Localization.Get("WarningCaption01_1"), Localization.Get("WarningCaption01_2"));
 		Time.timeScale = 0.4f;
 
-		// Yield
 		yield return new WaitForSeconds(0.8f);
 		Time.timeScale = 1f;
-		yield break;
 	}
 
 	public void OverDriveIcon()
@@ -879,11 +865,9 @@ public class UI_Controller : MonoBehaviour
 	{
 		this.mainCamera.GetComponent<CC_RadialBlur>().enabled = true;
 
-		// Yield
 		yield return new WaitForSeconds(0.5f);
 
 		this.mainCamera.GetComponent<CC_RadialBlur>().enabled = false;
-		yield break;
 	}
 
 	public void PlayerHpUpdate(float playerHp, float playerMaxHp)
@@ -989,10 +973,8 @@ public class UI_Controller : MonoBehaviour
 	{
 		Time.timeScale = 0.3f;
 
-		// Yield
 		yield return new WaitForSeconds(0.3f);
 		Time.timeScale = 1f;
-		yield break;
 	}
 
 	public void EnemyBossDie()
@@ -1416,9 +1398,7 @@ public class UI_Controller : MonoBehaviour
 		this.gameResult_GetCoin.GetComponent<TweenScale>().ResetToBeginning();
 		this.gameResult_GetCoin.GetComponent<TweenScale>().PlayForward();
 
-		// Yield
 		yield return new WaitForSeconds(0.1f);
-		yield break;
 	}
 
 	private IEnumerator specialCoinTween()
@@ -1426,9 +1406,7 @@ public class UI_Controller : MonoBehaviour
 		this.gameResult_GetSpecialCoin.GetComponent<TweenScale>().ResetToBeginning();
 		this.gameResult_GetSpecialCoin.GetComponent<TweenScale>().PlayForward();
 
-		// Yield
 		yield return new WaitForSeconds(0.1f);
-		yield break;
 	}
 
 	private IEnumerator GameResultGradeStar(int star)
@@ -1441,21 +1419,18 @@ public class UI_Controller : MonoBehaviour
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(StageID, star);
 		}
 
-		// Yield
 		yield return new WaitForSeconds(1f);
 		if (star > 0)
 		{
 			this.gameResult_GradeStar1.SetActive(true);
 		}
 
-		// Yield
 		yield return new WaitForSeconds(0.05f);
 		if (star > 1)
 		{
 			this.gameResult_GradeStar2.SetActive(true);
 		}
 
-		// Yield
 		yield return new WaitForSeconds(0.05f);
 		if (star > 2)
 		{
@@ -1466,10 +1441,8 @@ public class UI_Controller : MonoBehaviour
 			this.gameResult_GradeStar3.SetActive(true);
 		}
 
-		// Yield
 		yield return new WaitForSeconds(0.05f);
 		this.resultPanelAniCompleate = true;
-		yield break;
 	}
 
 	private void GetPrize()
@@ -1579,7 +1552,6 @@ public class UI_Controller : MonoBehaviour
 					this.loadScreen.SetTrigger("LoadStart");
 					Time.timeScale = 1f;
 
-					// Yield
 					yield return new WaitForSeconds(1f);
 				}
 			}
@@ -1589,7 +1561,6 @@ public class UI_Controller : MonoBehaviour
 				this.loadOn.SetActive(false);
 				Time.timeScale = 1f;
 
-				// Yield
 				yield return new WaitForSeconds(1f);
 			}
 			AsyncOperation async = Application.LoadLevelAsync(sceneName);
@@ -1597,9 +1568,7 @@ public class UI_Controller : MonoBehaviour
 			{
 				yield return true;
 			}
-			yield break;
 		}
-		yield break;
 	}
 
 	private IEnumerator NextScene(string sceneName)
@@ -1628,7 +1597,6 @@ public class UI_Controller : MonoBehaviour
 					this.loadScreen.SetTrigger("LoadStart");
 					Time.timeScale = 1f;
 
-					// Yield
 					yield return new WaitForSeconds(1f);
 				}
 			}
@@ -1638,7 +1606,6 @@ public class UI_Controller : MonoBehaviour
 				this.loadOn.SetActive(false);
 				Time.timeScale = 1f;
 
-				// Yield
 				yield return new WaitForSeconds(1f);
 			}
 			AsyncOperation async = Application.LoadLevelAsync(sceneName);
@@ -1646,9 +1613,7 @@ public class UI_Controller : MonoBehaviour
 			{
 				yield return true;
 			}
-			yield break;
 		}
-		yield break;
 	}
 
 }
