@@ -256,22 +256,22 @@ public class UI_Controller : MonoBehaviour
 		this.actionHostageButton.SetActive(false);
 		Common.buttonTwice = false;
 		Common.GamePause = false;
-		if ((int)Common_CharacterDB.characterID >= 1 && (int)Common_CharacterDB.characterID <= 100)
+		if (Common_CharacterDB.characterID >= 1 && Common_CharacterDB.characterID <= 100)
 		{
 			this.player1_Portrait.SetActive(true);
 		}
-		if ((int)Common_CharacterDB.characterID >= 101 && (int)Common_CharacterDB.characterID <= 200)
+		if (Common_CharacterDB.characterID >= 101 && Common_CharacterDB.characterID <= 200)
 		{
 			this.player2_Portrait.SetActive(true);
 		}
-		if ((int)Common_CharacterDB.characterID >= 1 && (int)Common_CharacterDB.characterID <= 100)
+		if (Common_CharacterDB.characterID >= 1 && Common_CharacterDB.characterID <= 100)
 		{
 			this.Player1_Skill_GiantSpanner.SetActive(true);
 			this.Player1_Skill_Mine.SetActive(true);
 			this.Player2_Skill_CallRemoteBot.SetActive(false);
 			this.Player2_Skill_RemoteBotBomb.SetActive(false);
 		}
-		if ((int)Common_CharacterDB.characterID >= 101 && (int)Common_CharacterDB.characterID <= 200)
+		if (Common_CharacterDB.characterID >= 101 && Common_CharacterDB.characterID <= 200)
 		{
 			this.Player2_Skill_CallRemoteBot.SetActive(true);
 			this.Player2_Skill_RemoteBotBomb.SetActive(true);
@@ -280,41 +280,41 @@ public class UI_Controller : MonoBehaviour
 		}
 		this.joystick.SetActive(false);
 		this.joystick.SetActive(true);
-		Common.rescueNumber = (int)CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("RescueNumber");
-		Common.ownKey = (int)CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("Key");
+		Common.rescueNumber = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("RescueNumber");
+		Common.ownKey = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("Key");
 		Common.currentGetCoin = 0;
 		Common.currentGetSpecialCoin = 0;
 		this.killComboPanel.SetActive(false);
 		this.getCoin.text = "0";
 		this.getSpecialCoin.text = "0";
 		this.getKey.text = string.Concat( new object[] { Common.ownKey, string.Empty } );
-		if ((int)Common.gameMode == 0)
+		if (Common.gameMode == 0)
 		{
-			this.clearBonusCoin = (int)Common.clearCoinBonus + (int)Common.gameMode * 50;
-			this.clearBonusSpecialCoin = (int)Common.clearSpecailCoinBonus + (int)Common.gameMode * 2;
+			this.clearBonusCoin = Common.clearCoinBonus + Common.gameMode * 50;
+			this.clearBonusSpecialCoin = Common.clearSpecailCoinBonus + Common.gameMode * 2;
 			this.stageNumber.text = "테스트존";
 		}
-		if ((int)Common.gameMode >= 1 && (int)Common.gameMode <= 100)
+		if (Common.gameMode >= 1 && Common.gameMode <= 100)
 		{
-			this.clearBonusCoin = (int)Common.clearCoinBonus + (int)Common.gameMode * 25;
-			this.clearBonusSpecialCoin = (int)Common.clearSpecailCoinBonus + (int)Common.gameMode * 2;
-			this.stageNumber.text = Localization.Get("MenuSubStory1") + "." + (int)Common.gameMode;
+			this.clearBonusCoin = Common.clearCoinBonus + Common.gameMode * 25;
+			this.clearBonusSpecialCoin = Common.clearSpecailCoinBonus + Common.gameMode * 2;
+			this.stageNumber.text = Localization.Get("MenuSubStory1") + "." + Common.gameMode;
 		}
-		if ((int)Common.gameMode >= 101 && (int)Common.gameMode <= 200)
+		if (Common.gameMode >= 101 && Common.gameMode <= 200)
 		{
-			int storyStage = (int)Common.gameMode - 100;
-			this.clearBonusCoin = (int)Common.clearCoinBonus + storyStage * 40;
-			this.clearBonusSpecialCoin = (int)Common.clearSpecailCoinBonus + storyStage * 4;
+			int storyStage = Common.gameMode - 100;
+			this.clearBonusCoin = Common.clearCoinBonus + storyStage * 40;
+			this.clearBonusSpecialCoin = Common.clearSpecailCoinBonus + storyStage * 4;
 			this.stageNumber.text = Localization.Get("MenuSubStory2") + "." + storyStage;
 		}
-		if ((int)Common.gameMode >= 1001 && (int)Common.gameMode <= 2000)
+		if (Common.gameMode >= 1001 && Common.gameMode <= 2000)
 		{
-			int challengeStage = (int)Common.gameMode - 1000;
-			this.clearBonusCoin = (int)Common.clearCoinBonus + challengeStage * 60;
-			this.clearBonusSpecialCoin = (int)Common.clearSpecailCoinBonus + challengeStage * 8;
+			int challengeStage = Common.gameMode - 1000;
+			this.clearBonusCoin = Common.clearCoinBonus + challengeStage * 60;
+			this.clearBonusSpecialCoin = Common.clearSpecailCoinBonus + challengeStage * 8;
 			this.stageNumber.text = Localization.Get("MenuChallenge") + "." + challengeStage;
 		}
-		if ((int)Common.gameMode >= 1234566)
+		if (Common.gameMode >= 1234566)
 		{
 			this.stageNumber.text = "GDC SPECIAL STAGE";
 		}
@@ -323,7 +323,7 @@ public class UI_Controller : MonoBehaviour
 		{
 			this.skillCamera = GameObject.Find("SkillCamera");
 			this.skillCameraAnim = this.skillCamera.GetComponent<Animation>();
-			if ((int)Common.Option_VR == 0)
+			if (Common.Option_VR == 0)
 			{
 				this.skillCamera.SetActive(true);
 				this.mainCamera.SetActive(false);
@@ -357,7 +357,7 @@ public class UI_Controller : MonoBehaviour
 		{
 			base.StartCoroutine("StartCameraAnimationConversation");
 		}
-		if ((int)Common.Option_VR == 0)
+		if (Common.Option_VR == 0)
 		{
 			if (GameObject.Find("Loading") != null)
 			{
@@ -385,7 +385,7 @@ public class UI_Controller : MonoBehaviour
 
 	public void MenuSelectSound()
 	{
-		if ((int)Common.Option_3DSound == 1)
+		if (Common.Option_3DSound == 1)
 		{
 			DarkTonic.MasterAudio.MasterAudio.PlaySound3DAndForget("UI_Select", this.player.transform, false, 1f, null, 0f, null);
 		}
@@ -397,7 +397,7 @@ public class UI_Controller : MonoBehaviour
 
 	public void OptionHigh()
 	{
-		if ((int)Common.Option_Quality == 2)
+		if (Common.Option_Quality == 2)
 		{
 			this.mainCamera.GetComponent<CC_LookupFilter>().enabled = true;
 			this.mainCamera.GetComponent<CC_RGBSplit>().enabled = true;
@@ -434,7 +434,7 @@ public class UI_Controller : MonoBehaviour
 
 	private IEnumerator StartCameraAnimation()
 	{
-		if ((int)Common.Option_VR == 0)
+		if (Common.Option_VR == 0)
 		{
 			int playAnimationID = UnityEngine.Random.Range(0, 2);
 			if (playAnimationID == 0)
@@ -461,7 +461,7 @@ public class UI_Controller : MonoBehaviour
 
 	private IEnumerator StartCameraAnimationConversation()
 	{
-		if ((int)Common.Option_VR == 0)
+		if (Common.Option_VR == 0)
 		{
 			int playAnimationID = UnityEngine.Random.Range(0, 2);
 			if (playAnimationID == 0)
@@ -596,7 +596,7 @@ public class UI_Controller : MonoBehaviour
 	{
 		if (Common.GameProgress)
 		{
-			if ((int)Common.gameMode <= 18 || (int)Common.gameMode >= 23)
+			if (Common.gameMode <= 18 || Common.gameMode >= 23)
 			{
 				base.CancelInvoke("OpertorBallonDisappear");
 				this.operator_Text.fontStyle = FontStyle.Normal;
@@ -695,7 +695,7 @@ public class UI_Controller : MonoBehaviour
 
 	public void GetOnLift()
 	{
-		if ((int)Common.Option_3DSound == 1)
+		if (Common.Option_3DSound == 1)
 		{
 			DarkTonic.MasterAudio.MasterAudio.PlaySound3DAndForget("UI_Select", this.player.transform, false, 1f, null, 0f, null);
 		}
@@ -708,7 +708,7 @@ public class UI_Controller : MonoBehaviour
 
 	public void ResqueHostage()
 	{
-		if ((int)Common.Option_3DSound == 1)
+		if (Common.Option_3DSound == 1)
 		{
 			DarkTonic.MasterAudio.MasterAudio.PlaySound3DAndForget("UI_Select", this.player.transform, false, 1f, null, 0f, null);
 		}
@@ -887,7 +887,7 @@ public class UI_Controller : MonoBehaviour
 		{
 			this.playerHpGauge.value = playerHp / playerMaxHp;
 			this.playerHpInfo.text = string.Concat( new object[] { playerHp, '/', playerMaxHp } );
-			if ((double)playerHp <= (double)playerMaxHp * 0.3 && !this.hpWarning)
+			if (playerHp <= playerMaxHp * 0.3 && !this.hpWarning)
 			{
 				this.captionBig.gradientTop = Color.red;
 				this.captionBig.gradientBottom = new Color(0.4f, 0f, 0f, 1f);
@@ -898,7 +898,7 @@ public class UI_Controller : MonoBehaviour
 				this.hpWarning = true;
 				this.hpOk = false;
 			}
-			if ((double)playerHp > (double)playerMaxHp * 0.3 && !this.hpOk)
+			if (playerHp > playerMaxHp * 0.3 && !this.hpOk)
 			{
 				this.hpWarning = false;
 				this.hpOk = true;
@@ -915,14 +915,14 @@ public class UI_Controller : MonoBehaviour
 		{
 			return;
 		}
-		if ((double)this.hpLowVinneting.darkness < 60.0 && !this.vinnetingMaxCheck)
+		if (this.hpLowVinneting.darkness < 60.0 && !this.vinnetingMaxCheck)
 		{
 		}
 		else
 		{
 			this.vinnetingMaxCheck = true;
 		}
-		if (this.vinnetingMaxCheck && (double)this.hpLowVinneting.darkness <= 0.0)
+		if (this.vinnetingMaxCheck && this.hpLowVinneting.darkness <= 0.0)
 		{
 			this.vinnetingMaxCheck = false;
 		}
@@ -932,7 +932,7 @@ public class UI_Controller : MonoBehaviour
 	{
 		base.CancelInvoke("EnemyHpUICheckPanelOFF");
 		this.enemyHpUI.SetActive(false);
-		if ((double)currentEnemyHp > 0.0)
+		if (currentEnemyHp > 0.0)
 		{
 			this.enemyName.text = currentEnemyName;
 			this.enemyHpGauge.value = currentEnemyHp / maxEnemyHp;
@@ -952,7 +952,7 @@ public class UI_Controller : MonoBehaviour
 
 	public void BossHpUIUpdate(string currentEnemyName, float currentEnemyHp, float maxEnemyHp)
 	{
-		if ((double)currentEnemyHp > 0.0)
+		if (currentEnemyHp > 0.0)
 		{
 			this.bossName.text = currentEnemyName;
 			this.bossHpGauge.value = currentEnemyHp / maxEnemyHp;
@@ -1021,7 +1021,7 @@ public class UI_Controller : MonoBehaviour
 
 	public void SkillCameraStart(string animationName, float time)
 	{
-		if ((int)Common.Option_VR == 0)
+		if (Common.Option_VR == 0)
 		{
 			this.mainCamera.SetActive(false);
 			this.skillCamera.SetActive(true);
@@ -1054,7 +1054,7 @@ public class UI_Controller : MonoBehaviour
 
 	public void GetStarSound()
 	{
-		if ((int)Common.Option_3DSound == 1)
+		if (Common.Option_3DSound == 1)
 		{
 			DarkTonic.MasterAudio.MasterAudio.PlaySound3DAndForget("UI_StarGet", this.player.transform, false, 1f, null, 0f, null);
 		}
@@ -1072,21 +1072,21 @@ public class UI_Controller : MonoBehaviour
 		base.Invoke("GameEndUI", 0.3f);
 		this.gameWinorOver = "GameWin";
 		this.mainCamera.GetComponent<CC_RadialBlur>().enabled = true;
-		base.Invoke("GameEndResult", (float)Common.resultWaitTime);
+		base.Invoke("GameEndResult", Common.resultWaitTime);
 	}
 
 	public void GameOver()
 	{
 		base.Invoke("GameEndUI", 0.3f);
 		this.gameWinorOver = "GameOver";
-		base.Invoke("GameEndResult", (float)Common.resultWaitTime);
+		base.Invoke("GameEndResult", Common.resultWaitTime);
 	}
 
 	public void TimeOut()
 	{
 		base.Invoke("GameTimeOutUI", 0.3f);
 		this.gameWinorOver = "GameOver";
-		base.Invoke("GameEndResult", (float)Common.resultWaitTime);
+		base.Invoke("GameEndResult", Common.resultWaitTime);
 	}
 
 	public void GameTimeOutUI()
@@ -1107,7 +1107,7 @@ public class UI_Controller : MonoBehaviour
 	private void GameEndResult()
 	{
 		Light component = GameObject.Find("Directional light").GetComponent<Light>();
-		if ((int)Common.Option_VR == 0)
+		if (Common.Option_VR == 0)
 		{
 			if (this.gameWinorOver == "GameWin")
 			{
@@ -1126,7 +1126,7 @@ public class UI_Controller : MonoBehaviour
 		this.battleEnd.SetActive(false);
 		this.battleTimeOut.SetActive(false);
 		this.bossHpUI.SetActive(false);
-		if ((int)Common.Option_VR == 0)
+		if (Common.Option_VR == 0)
 		{
 			this.mainCamera.SetActive(false);
 			this.skillCamera.SetActive(true);
@@ -1158,7 +1158,7 @@ public class UI_Controller : MonoBehaviour
 			Common.Result_SuccessMassiveKill,
 			"[-]"
 		} );
-		if ((int)this.player.MassiveKillCount >= (int)Common.Result_SuccessMassiveKill)
+		if (this.player.MassiveKillCount >= Common.Result_SuccessMassiveKill)
 		{
 			this.resultScore++;
 		}
@@ -1169,7 +1169,7 @@ public class UI_Controller : MonoBehaviour
 			Common.Result_SuccessCountinueKill,
 			"[-]"
 		} );
-		if ((int)Common.bestContunuousKill >= (int)Common.Result_SuccessCountinueKill)
+		if (Common.bestContunuousKill >= Common.Result_SuccessCountinueKill)
 		{
 			this.resultScore++;
 		}
@@ -1180,7 +1180,7 @@ public class UI_Controller : MonoBehaviour
 			Common.Result_SuccessEvade,
 			"[-]"
 		} );
-		if ((int)this.player.evadeSuccessCount >= (int)Common.Result_SuccessEvade)
+		if (this.player.evadeSuccessCount >= Common.Result_SuccessEvade)
 		{
 			this.resultScore++;
 		}
@@ -1200,86 +1200,86 @@ public class UI_Controller : MonoBehaviour
 			{
 				this.resultScore = 1;
 			}
-			if (this.player.isPerfectGame || (double)this.gameClearTime <= 100.0)
+			if (this.player.isPerfectGame || this.gameClearTime <= 100.0)
 			{
 				this.resultScore = 3;
 			}
-			if ((int)Common.gameMode == 1234566)
+			if (Common.gameMode == 1234566)
 			{
-				Common.playerScore = (int)Common.playerScore + 500;
+				Common.playerScore = Common.playerScore + 500;
 			}
-			if ((int)Common.gameMode == 1234567)
+			if (Common.gameMode == 1234567)
 			{
-				Common.playerScore = (int)Common.playerScore + 1500;
+				Common.playerScore = Common.playerScore + 1500;
 			}
-			if ((int)Common.gameMode == 1234568)
+			if (Common.gameMode == 1234568)
 			{
-				Common.playerScore = (int)Common.playerScore + 3000;
+				Common.playerScore = Common.playerScore + 3000;
 			}
 			int lastStageNumber = 0;
-			if ((int)Common.gameMode <= 1000)
+			if (Common.gameMode <= 1000)
 			{
-				if ((int)Common_CharacterDB.characterID >= 1 && (int)Common_CharacterDB.characterID <= 100)
+				if (Common_CharacterDB.characterID >= 1 && Common_CharacterDB.characterID <= 100)
 				{
-					lastStageNumber = (int)Common.gameEpisode1Max;
-					if ((int)Common.gameMode == (int)Common.stageEpisode1FloorNumber && (int)Common.gameEpisode1Max >= (int)Common.gameMode)
+					lastStageNumber = Common.gameEpisode1Max;
+					if (Common.gameMode == Common.stageEpisode1FloorNumber && Common.gameEpisode1Max >= Common.gameMode)
 					{
-						Common.stageEpisode1FloorNumber = (int)Common.stageEpisode1FloorNumber + 1;
-						CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("ClearEpisode1FloorNumber", (int)Common.stageEpisode1FloorNumber);
+						Common.stageEpisode1FloorNumber = Common.stageEpisode1FloorNumber + 1;
+						CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("ClearEpisode1FloorNumber", Common.stageEpisode1FloorNumber);
 					}
 				}
-				if ((int)Common_CharacterDB.characterID >= 101 && (int)Common_CharacterDB.characterID <= 200)
+				if (Common_CharacterDB.characterID >= 101 && Common_CharacterDB.characterID <= 200)
 				{
-					lastStageNumber = (int)Common.gameEpisode2Max;
+					lastStageNumber = Common.gameEpisode2Max;
 					lastStageNumber += 100;
-					if ((int)Common.gameMode == (int)Common.stageEpisode2FloorNumber && lastStageNumber >= (int)Common.gameMode)
+					if (Common.gameMode == Common.stageEpisode2FloorNumber && lastStageNumber >= Common.gameMode)
 					{
-						Common.stageEpisode2FloorNumber = (int)Common.stageEpisode2FloorNumber + 1;
-						CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("ClearEpisode2FloorNumber", (int)Common.stageEpisode2FloorNumber);
+						Common.stageEpisode2FloorNumber = Common.stageEpisode2FloorNumber + 1;
+						CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("ClearEpisode2FloorNumber", Common.stageEpisode2FloorNumber);
 					}
 				}
 			}
-			if ((int)Common.gameMode >= 1001)
+			if (Common.gameMode >= 1001)
 			{
-				lastStageNumber = (int)Common.gameChallengeMax;
+				lastStageNumber = Common.gameChallengeMax;
 				lastStageNumber += 1000;
-				if ((int)Common.gameMode == (int)Common.ChallengeLevelNumber && lastStageNumber >= (int)Common.gameMode)
+				if (Common.gameMode == Common.ChallengeLevelNumber && lastStageNumber >= Common.gameMode)
 				{
-					Common.ChallengeLevelNumber = (int)Common.ChallengeLevelNumber + 1;
-					CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("ClearChallengeNumber", (int)Common.ChallengeLevelNumber);
+					Common.ChallengeLevelNumber = Common.ChallengeLevelNumber + 1;
+					CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("ClearChallengeNumber", Common.ChallengeLevelNumber);
 				}
-				if ((int)Common_CharacterDB.characterID >= 1 && (int)Common_CharacterDB.characterID <= 100)
+				if (Common_CharacterDB.characterID >= 1 && Common_CharacterDB.characterID <= 100)
 				{
-					string gradeKey1 = string.Format("Character1{0}Grade", (int)Common.gameMode);
+					string gradeKey1 = string.Format("Character1{0}Grade", Common.gameMode);
 					int clearGrade1 = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(gradeKey1);
 					if (clearGrade1 == 0)
 					{
-						Common.ChallengeCharacter1ClearLevel = (int)Common.ChallengeCharacter1ClearLevel + 1;
-						CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("ChallengeCharacter1ClearLevel", (int)Common.ChallengeCharacter1ClearLevel);
+						Common.ChallengeCharacter1ClearLevel = Common.ChallengeCharacter1ClearLevel + 1;
+						CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("ChallengeCharacter1ClearLevel", Common.ChallengeCharacter1ClearLevel);
 						CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(gradeKey1, 1);
 					}
 				}
-				if ((int)Common_CharacterDB.characterID >= 101 && (int)Common_CharacterDB.characterID <= 200)
+				if (Common_CharacterDB.characterID >= 101 && Common_CharacterDB.characterID <= 200)
 				{
-					string gradeKey2 = string.Format("Character2{0}Grade", (int)Common.gameMode);
+					string gradeKey2 = string.Format("Character2{0}Grade", Common.gameMode);
 					int clearGrade2 = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(gradeKey2);
 					if (clearGrade2 == 0)
 					{
-						Common.ChallengeCharacter2ClearLevel = (int)Common.ChallengeCharacter2ClearLevel + 1;
-						CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("ChallengeCharacter2ClearLevel", (int)Common.ChallengeCharacter2ClearLevel);
+						Common.ChallengeCharacter2ClearLevel = Common.ChallengeCharacter2ClearLevel + 1;
+						CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("ChallengeCharacter2ClearLevel", Common.ChallengeCharacter2ClearLevel);
 						CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(gradeKey2, 1);
 					}
 				}
 			}
-			if (lastStageNumber <= (int)Common.gameMode)
+			if (lastStageNumber <= Common.gameMode)
 			{
-				if ((int)Common.gameMode <= 1000)
+				if (Common.gameMode <= 1000)
 				{
 					this.gameResult_MainMenuButton.SetActive(false);
 					this.gameResult_MainMenuBigButton.SetActive(true);
 					int finalStageNumber = 0;
-					finalStageNumber = (int)Common.gameEpisode2Max + 100;
-					if ((int)Common.gameMode == finalStageNumber)
+					finalStageNumber = Common.gameEpisode2Max + 100;
+					if (Common.gameMode == finalStageNumber)
 					{
 						this.gameResult_MainMenuBigButton.SetActive(false);
 						this.gameResult_MainMenuButton.SetActive(false);
@@ -1296,7 +1296,7 @@ public class UI_Controller : MonoBehaviour
 			{
 				this.gameResult_NextStageButton.SetActive(true);
 			}
-			if ((int)Common.gameMode == 1234566 || (int)Common.gameMode == 1234567)
+			if (Common.gameMode == 1234566 || Common.gameMode == 1234567)
 			{
 				this.gameResult_NextStageButton.SetActive(false);
 				this.gameResult_ReStartStageButton.SetActive(false);
@@ -1307,13 +1307,13 @@ public class UI_Controller : MonoBehaviour
 			base.StartCoroutine(this.GameResultGradeStar(this.resultScore));
 			this.player.PlayerWin();
 			this.gameResult_ClearUI.SetActive(true);
-			if ((int)Common.Option_VR == 0)
+			if (Common.Option_VR == 0)
 			{
-				if ((int)Common_CharacterDB.characterID >= 1 && (int)Common_CharacterDB.characterID <= 100)
+				if (Common_CharacterDB.characterID >= 1 && Common_CharacterDB.characterID <= 100)
 				{
 					this.skillCameraAnim.Play("GameWinCamera_Animation1");
 				}
-				else if ((int)Common_CharacterDB.characterID >= 101 && (int)Common_CharacterDB.characterID <= 200)
+				else if (Common_CharacterDB.characterID >= 101 && Common_CharacterDB.characterID <= 200)
 				{
 					this.skillCameraAnim.Play("GameWinCamera_Animation2");
 				}
@@ -1334,13 +1334,13 @@ public class UI_Controller : MonoBehaviour
 			base.StartCoroutine(this.GameResultGradeStar(0));
 			this.gameResult_ReStartStageButton.SetActive(true);
 			this.gameResult_DefeatUI.SetActive(true);
-			if ((int)Common.Option_VR == 0)
+			if (Common.Option_VR == 0)
 			{
-				if ((int)Common_CharacterDB.characterID >= 1 && (int)Common_CharacterDB.characterID <= 100)
+				if (Common_CharacterDB.characterID >= 1 && Common_CharacterDB.characterID <= 100)
 				{
 					this.skillCameraAnim.Play("GameOverCamera_Animation1");
 				}
-				else if ((int)Common_CharacterDB.characterID >= 101 && (int)Common_CharacterDB.characterID <= 200)
+				else if (Common_CharacterDB.characterID >= 101 && Common_CharacterDB.characterID <= 200)
 				{
 					this.skillCameraAnim.Play("GameOverCamera_Animation2");
 				}
@@ -1368,7 +1368,7 @@ public class UI_Controller : MonoBehaviour
 
 	private void CalculatingGetReward()
 	{
-		Common.currentGetCoin = (int)Common.currentGetCoin + this.clearBonusCoin;
+		Common.currentGetCoin = Common.currentGetCoin + this.clearBonusCoin;
 		this.gameResult_GetCoin.text = string.Concat( new object[]
 		{
 			Common.currentGetCoin,
@@ -1380,7 +1380,7 @@ public class UI_Controller : MonoBehaviour
 		} );
 		if (this.resultScore >= 3)
 		{
-			Common.currentGetSpecialCoin = (int)Common.currentGetSpecialCoin + this.clearBonusSpecialCoin;
+			Common.currentGetSpecialCoin = Common.currentGetSpecialCoin + this.clearBonusSpecialCoin;
 			this.gameResult_GetSpecialCoin.text = string.Concat( new object[]
 			{
 				Common.currentGetSpecialCoin,
@@ -1411,7 +1411,7 @@ public class UI_Controller : MonoBehaviour
 
 	private IEnumerator GameResultGradeStar(int star)
 	{
-		string StageID = string.Format("Stage{0}Grade", (int)Common.gameMode);
+		string StageID = string.Format("Stage{0}Grade", Common.gameMode);
 		this.clearGradeCheck = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(StageID);
 		this.starCheck = star;
 		if (star > this.clearGradeCheck)
@@ -1450,39 +1450,39 @@ public class UI_Controller : MonoBehaviour
 		this.gameResult_GradePrize.SetActive(true);
 		if (this.clearGradeCheck != 3)
 		{
-			Common.ownKey = (int)Common.ownKey + 1;
-			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("Key", (int)Common.ownKey);
+			Common.ownKey = Common.ownKey + 1;
+			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("Key", Common.ownKey);
 			this.gameResult_GradeKey.SetActive(true);
-			if ((int)Common.gameMode >= 1 && (int)Common.gameMode <= 100)
+			if (Common.gameMode >= 1 && Common.gameMode <= 100)
 			{
-				Common.playerScore = (int)Common.playerScore + 100;
+				Common.playerScore = Common.playerScore + 100;
 			}
-			else if ((int)Common.gameMode >= 101 && (int)Common.gameMode <= 200)
+			else if (Common.gameMode >= 101 && Common.gameMode <= 200)
 			{
-				Common.playerScore = (int)Common.playerScore + 200;
+				Common.playerScore = Common.playerScore + 200;
 			}
 			else
 			{
-				Common.playerScore = (int)Common.playerScore + 500;
+				Common.playerScore = Common.playerScore + 500;
 			}
 		}
 	}
 
 	public void saveGameCoin()
 	{
-		Common.ownCoin = (int)CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("Coin");
-		Common.ownSpecialCoin = (int)CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("SpecialCoin");
-		Common.ownCoin = (int)Common.ownCoin + (int)Common.currentGetCoin;
-		Common.ownSpecialCoin = (int)Common.ownSpecialCoin + (int)Common.currentGetSpecialCoin;
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("Coin", (int)Common.ownCoin);
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("SpecialCoin", (int)Common.ownSpecialCoin);
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("Key", (int)Common.ownKey);
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("RescueNumber", (int)Common.rescueNumber);
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("killEnemyNumbers", (int)Common.killEnemyNumbers);
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("killBossEnemyNumbers", (int)Common.killBossEnemyNumbers);
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("evadeSuccessNumbers", (int)Common.evadeSuccessNumbers);
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("massiveKillSuccessNumbers", (int)Common.massiveKillSuccessNumbers);
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("itemStorageDesroyNumbers", (int)Common.itemStorageDesroyNumbers);
+		Common.ownCoin = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("Coin");
+		Common.ownSpecialCoin = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("SpecialCoin");
+		Common.ownCoin = Common.ownCoin + Common.currentGetCoin;
+		Common.ownSpecialCoin = Common.ownSpecialCoin + Common.currentGetSpecialCoin;
+		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("Coin", Common.ownCoin);
+		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("SpecialCoin", Common.ownSpecialCoin);
+		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("Key", Common.ownKey);
+		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("RescueNumber", Common.rescueNumber);
+		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("killEnemyNumbers", Common.killEnemyNumbers);
+		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("killBossEnemyNumbers", Common.killBossEnemyNumbers);
+		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("evadeSuccessNumbers", Common.evadeSuccessNumbers);
+		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("massiveKillSuccessNumbers", Common.massiveKillSuccessNumbers);
+		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("itemStorageDesroyNumbers", Common.itemStorageDesroyNumbers);
 	}
 
 
@@ -1506,7 +1506,7 @@ public class UI_Controller : MonoBehaviour
 	{
 		if (this.resultPanelAniCompleate && !this.checkTwice)
 		{
-			Common.gameMode = (int)Common.gameMode + 1;
+			Common.gameMode = Common.gameMode + 1;
 			base.StartCoroutine(this.NextScene("Scene_Battle"));
 			this.checkTwice = true;
 		}
@@ -1532,7 +1532,7 @@ public class UI_Controller : MonoBehaviour
 	{
 		if (!Common.buttonTwice)
 		{
-			if ((int)Common.Option_3DSound == 1)
+			if (Common.Option_3DSound == 1)
 			{
 				DarkTonic.MasterAudio.MasterAudio.PlaySound3DAndForget("UI_Select", this.player.transform, false, 1f, null, 0f, null);
 			}
@@ -1545,7 +1545,7 @@ public class UI_Controller : MonoBehaviour
 			Common.startEndConversationResult = false;
 			Common.buttonTwice = true;
 			System.GC.Collect();
-			if ((int)Common.Option_VR == 0)
+			if (Common.Option_VR == 0)
 			{
 				if (GameObject.Find("Loading") != null)
 				{
@@ -1576,8 +1576,8 @@ public class UI_Controller : MonoBehaviour
 		if (!Common.buttonTwice)
 		{
 			this.saveGameCoin();
-			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("Score", (int)Common.playerScore);
-			if ((int)Common.Option_3DSound == 1)
+			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("Score", Common.playerScore);
+			if (Common.Option_3DSound == 1)
 			{
 				DarkTonic.MasterAudio.MasterAudio.PlaySound3DAndForget("UI_Select", this.player.transform, false, 1f, null, 0f, null);
 			}
@@ -1590,7 +1590,7 @@ public class UI_Controller : MonoBehaviour
 			Common.startEndConversationResult = false;
 			Common.buttonTwice = true;
 			System.GC.Collect();
-			if ((int)Common.Option_VR == 0)
+			if (Common.Option_VR == 0)
 			{
 				if (GameObject.Find("Loading") != null)
 				{
