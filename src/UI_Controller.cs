@@ -287,7 +287,7 @@ public class UI_Controller : MonoBehaviour
 		this.killComboPanel.SetActive(false);
 		this.getCoin.text = "0";
 		this.getSpecialCoin.text = "0";
-		this.getKey.text = string.Concat( new object[] { Common.ownKey, string.Empty } );
+		this.getKey.text = Common.ownKey.ToString();
 		if (Common.gameMode == 0)
 		{
 			this.clearBonusCoin = Common.clearCoinBonus + Common.gameMode * 50;
@@ -337,11 +337,11 @@ public class UI_Controller : MonoBehaviour
 		Debug.Log(this.player.name);
 		this.playerName.text = this.player.playerName;
 		this.playerHpGauge.value = this.player.playerHp / this.player.playerHp;
-		this.playerHpInfo.text = string.Concat(new object[] { this.player.playerHp, "/", this.player.playerHp } );
+		this.playerHpInfo.text = this.player.playerHp + "/" + this.player.playerHp;
 		this.playerSpGauge.value = this.player.playerSp / this.player.playerSp;
-		this.playerSpInfo.text = string.Concat(new object[] { this.player.playerSp, "/", this.player.playerSp } );
+		this.playerSpInfo.text = this.player.playerSp + "/" + this.player.playerSp;
 		this.playerArmorGauge.value = this.player.playerArmor / this.player.playerArmor;
-		this.playerArmorInfo.text = string.Concat(new object[] { this.player.playerArmor, "/", this.player.playerArmor } );
+		this.playerArmorInfo.text = this.player.playerArmor + "/" + this.player.playerArmor;
 		this.enemyHpUI.SetActive(false);
 		this.bossHpUI.SetActive(false);
 		this.enemyHpUIKill.SetActive(false);
@@ -658,7 +658,7 @@ public class UI_Controller : MonoBehaviour
 			playerSp = 0f;
 		}
 		this.playerSpGauge.value = playerSp / playerMaxSp;
-		this.playerSpInfo.text = string.Concat( new object[] { playerSp, '/', playerMaxSp } );
+		this.playerSpInfo.text = playerSp + "/" + playerMaxSp;
 	}
 
 	public void PlayerArmorUpdate(float playerArmor, float playerMaxArmor)
@@ -672,7 +672,7 @@ public class UI_Controller : MonoBehaviour
 			playerArmor = 0f;
 		}
 		this.playerArmorGauge.value = playerArmor / playerMaxArmor;
-		this.playerArmorInfo.text = string.Concat( new object[] { playerArmor, '/', playerMaxArmor } );
+		this.playerArmorInfo.text = playerArmor + "/" + playerMaxArmor;
 	}
 
 	public void CaptionView(string bigFont, string smallFont)
@@ -681,8 +681,8 @@ public class UI_Controller : MonoBehaviour
 		{
 			base.CancelInvoke("CaptionClose");
 			this.caption.SetActive(false);
-			this.captionBig.text = string.Format(bigFont, new object[0]);
-			this.captionSmall.text = string.Format(smallFont, new object[0]);
+			this.captionBig.text = string.Format(bigFont);
+			this.captionSmall.text = string.Format(smallFont);
 			this.caption.SetActive(true);
 			base.Invoke("CaptionClose", 2f);
 		}
@@ -779,7 +779,7 @@ public class UI_Controller : MonoBehaviour
 			this.killComboPanel.SetActive(true);
 			this.killComboText.GetComponent<TweenAlpha>().ResetToBeginning();
 			this.killComboText.GetComponent<TweenScale>().ResetToBeginning();
-			this.killComboText.text = string.Concat( new object[] { num, " ", Localization.Get("ComboKill") } );
+			this.killComboText.text = num + " " + Localization.Get("ComboKill");
 			this.killComboText.GetComponent<TweenAlpha>().PlayForward();
 			this.killComboText.GetComponent<TweenScale>().PlayForward();
 			base.Invoke("KillComboPanelOff", 2f);
@@ -811,9 +811,9 @@ public class UI_Controller : MonoBehaviour
 
 	public void GetCoinUpdate()
 	{
-		this.getKey.text = string.Concat( new object[] { Common.ownKey, string.Empty } );
-		this.getCoin.text = string.Concat( new object[] { Common.currentGetCoin, string.Empty } );
-		this.getSpecialCoin.text = string.Concat( new object[] { Common.currentGetSpecialCoin, string.Empty } );
+		this.getKey.text = Common.ownKey.ToString();
+		this.getCoin.text = Common.currentGetCoin.ToString();
+		this.getSpecialCoin.text = Common.currentGetSpecialCoin.ToString();
 	}
 
 	public void BallonTextShow(string talk, float wait)
@@ -881,12 +881,12 @@ public class UI_Controller : MonoBehaviour
 			playerHp = 0f;
 			this.GameOver();
 			this.playerHpGauge.value = playerHp / playerMaxHp;
-			this.playerHpInfo.text = string.Concat( new object[] { playerHp, '/', playerMaxHp } );
+			this.playerHpInfo.text = playerHp + "/" + playerMaxHp;
 		}
 		else
 		{
 			this.playerHpGauge.value = playerHp / playerMaxHp;
-			this.playerHpInfo.text = string.Concat( new object[] { playerHp, '/', playerMaxHp } );
+			this.playerHpInfo.text = playerHp + "/" + playerMaxHp;
 			if (playerHp <= playerMaxHp * 0.3 && !this.hpWarning)
 			{
 				this.captionBig.gradientTop = Color.red;
@@ -936,14 +936,14 @@ public class UI_Controller : MonoBehaviour
 		{
 			this.enemyName.text = currentEnemyName;
 			this.enemyHpGauge.value = currentEnemyHp / maxEnemyHp;
-			this.enemyHpInfo.text = string.Concat( new object[] { (int)currentEnemyHp, '/', (int)maxEnemyHp } );
+			this.enemyHpInfo.text = (int)currentEnemyHp + "/" + (int)maxEnemyHp;
 			this.EnemyKillPanelOff();
 		}
 		else
 		{
 			this.enemyName.text = currentEnemyName;
 			this.enemyHpGauge.value = currentEnemyHp / maxEnemyHp;
-			this.enemyHpInfo.text = string.Concat( new object[] { 0f, '/', (int)maxEnemyHp } );
+			this.enemyHpInfo.text = "0/" + (int)maxEnemyHp;
 			this.EnemyKillPanelOn();
 		}
 		this.enemyHpUI.SetActive(true);
@@ -956,14 +956,14 @@ public class UI_Controller : MonoBehaviour
 		{
 			this.bossName.text = currentEnemyName;
 			this.bossHpGauge.value = currentEnemyHp / maxEnemyHp;
-			this.bossHpInfo.text = string.Concat( new object[] { (int)currentEnemyHp, '/', (int)maxEnemyHp } );
+			this.bossHpInfo.text = (int)currentEnemyHp + "/" + (int)maxEnemyHp;
 			this.BossKillPanelOff();
 		}
 		else
 		{
 			this.bossName.text = currentEnemyName;
 			this.bossHpGauge.value = currentEnemyHp / maxEnemyHp;
-			this.bossHpInfo.text = string.Concat( new object[] { 0f, '/', (int)maxEnemyHp } );
+			this.bossHpInfo.text = "0/" + (int)maxEnemyHp;
 			this.BossKillPanelOn();
 			base.Invoke("BossHpUICheckPanelOFF", 1f);
 		}
@@ -1151,49 +1151,23 @@ public class UI_Controller : MonoBehaviour
 		this.gameResult_GradePrize.SetActive(false);
 		this.gameResult_GradeKey.SetActive(false);
 		this.resultScore = 0;
-		this.gameResult_MassiveKill.text = string.Concat( new object[]
-		{
-			this.player.MassiveKillCount,
-			"[e70000]  /",
-			Common.Result_SuccessMassiveKill,
-			"[-]"
-		} );
+		this.gameResult_MassiveKill.text = this.player.MassiveKillCount + "[e70000]  /" + Common.Result_SuccessMassiveKill + "[-]";
 		if (this.player.MassiveKillCount >= Common.Result_SuccessMassiveKill)
 		{
 			this.resultScore++;
 		}
-		this.gameResult_ContinuousKill.text = string.Concat( new object[]
-		{
-			Common.bestContunuousKill,
-			"[e70000]  /",
-			Common.Result_SuccessCountinueKill,
-			"[-]"
-		} );
+		this.gameResult_ContinuousKill.text = Common.bestContunuousKill + "[e70000]  /" + Common.Result_SuccessCountinueKill + "[-]";
 		if (Common.bestContunuousKill >= Common.Result_SuccessCountinueKill)
 		{
 			this.resultScore++;
 		}
-		this.gameResult_EvadeSuccess.text = string.Concat( new object[]
-		{
-			this.player.evadeSuccessCount,
-			"[e70000]  /",
-			Common.Result_SuccessEvade,
-			"[-]"
-		} );
+		this.gameResult_EvadeSuccess.text = this.player.evadeSuccessCount + "[e70000]  /" + Common.Result_SuccessEvade + "[-]";
 		if (this.player.evadeSuccessCount >= Common.Result_SuccessEvade)
 		{
 			this.resultScore++;
 		}
-		this.gameResult_GetCoin.text = string.Concat( new object[]
-		{
-			Common.currentGetCoin,
-			string.Empty
-		} );
-		this.gameResult_GetSpecialCoin.text = string.Concat( new object[]
-		{
-			Common.currentGetSpecialCoin,
-			string.Empty
-		} );
+		this.gameResult_GetCoin.text = Common.currentGetCoin.ToString();
+		this.gameResult_GetSpecialCoin.text = Common.currentGetSpecialCoin.ToString();
 		if (this.gameWinorOver == "GameWin")
 		{
 			if (this.resultScore == 0)
@@ -1318,15 +1292,7 @@ public class UI_Controller : MonoBehaviour
 					this.skillCameraAnim.Play("GameWinCamera_Animation2");
 				}
 			}
-			this.gameResult_GetCoin.text = string.Concat( new object[]
-			{
-				Common.currentGetCoin,
-				"  (+",
-				Localization.Get("ResultText07"),
-				" ",
-				this.clearBonusCoin,
-				")"
-			} );
+			this.gameResult_GetCoin.text = Common.currentGetCoin + "  (+" + Localization.Get("ResultText07") + " " + this.clearBonusCoin + ")";
 			this.CalculatingGetReward();
 		}
 		else if (this.gameWinorOver == "GameOver")
@@ -1369,27 +1335,11 @@ public class UI_Controller : MonoBehaviour
 	private void CalculatingGetReward()
 	{
 		Common.currentGetCoin = Common.currentGetCoin + this.clearBonusCoin;
-		this.gameResult_GetCoin.text = string.Concat( new object[]
-		{
-			Common.currentGetCoin,
-			"  (+",
-			Localization.Get("ResultText07"),
-			" ",
-			this.clearBonusCoin,
-			")"
-		} );
+		this.gameResult_GetCoin.text = Common.currentGetCoin + "  (+" + Localization.Get("ResultText07") + " " + this.clearBonusCoin + ")";
 		if (this.resultScore >= 3)
 		{
 			Common.currentGetSpecialCoin = Common.currentGetSpecialCoin + this.clearBonusSpecialCoin;
-			this.gameResult_GetSpecialCoin.text = string.Concat( new object[]
-			{
-				Common.currentGetSpecialCoin,
-				"  (+",
-				Localization.Get("ResultText08"),
-				" ",
-				this.clearBonusSpecialCoin,
-				")"
-			} );
+			this.gameResult_GetSpecialCoin.text = Common.currentGetSpecialCoin + "  (+" + Localization.Get("ResultText08") + " " + this.clearBonusSpecialCoin + ")";
 		}
 	}
 
