@@ -387,11 +387,11 @@ public class UI_Controller : MonoBehaviour
 	{
 		if (Common.Option_3DSound == 1)
 		{
-			DarkTonic.MasterAudio.MasterAudio.PlaySound3DAndForget("UI_Select", this.player.transform, false, 1f, null, 0f, null);
+			DarkTonic.MasterAudio.MasterAudio.PlaySound3DAndForget("UI_Select", this.player.transform);
 		}
 		else
 		{
-			DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("UI_Select", 1f, null, 0f, null);
+			DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("UI_Select");
 		}
 	}
 
@@ -697,11 +697,11 @@ public class UI_Controller : MonoBehaviour
 	{
 		if (Common.Option_3DSound == 1)
 		{
-			DarkTonic.MasterAudio.MasterAudio.PlaySound3DAndForget("UI_Select", this.player.transform, false, 1f, null, 0f, null);
+			DarkTonic.MasterAudio.MasterAudio.PlaySound3DAndForget("UI_Select", this.player.transform);
 		}
 		else
 		{
-			DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("UI_Select", 1f, null, 0f, null);
+			DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("UI_Select");
 		}
 		this.player.GetOnLift();
 	}
@@ -710,11 +710,11 @@ public class UI_Controller : MonoBehaviour
 	{
 		if (Common.Option_3DSound == 1)
 		{
-			DarkTonic.MasterAudio.MasterAudio.PlaySound3DAndForget("UI_Select", this.player.transform, false, 1f, null, 0f, null);
+			DarkTonic.MasterAudio.MasterAudio.PlaySound3DAndForget("UI_Select", this.player.transform);
 		}
 		else
 		{
-			DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("UI_Select", 1f, null, 0f, null);
+			DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("UI_Select");
 		}
 		this.player.ResqueHostage();
 	}
@@ -1056,11 +1056,11 @@ public class UI_Controller : MonoBehaviour
 	{
 		if (Common.Option_3DSound == 1)
 		{
-			DarkTonic.MasterAudio.MasterAudio.PlaySound3DAndForget("UI_StarGet", this.player.transform, false, 1f, null, 0f, null);
+			DarkTonic.MasterAudio.MasterAudio.PlaySound3DAndForget("UI_StarGet", this.player.transform);
 		}
 		else
 		{
-			DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("UI_StarGet", 1f, null, 0f, null);
+			DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("UI_StarGet");
 		}
 	}
 
@@ -1484,11 +1484,11 @@ public class UI_Controller : MonoBehaviour
 		{
 			if (Common.Option_3DSound == 1)
 			{
-				DarkTonic.MasterAudio.MasterAudio.PlaySound3DAndForget("UI_Select", this.player.transform, false, 1f, null, 0f, null);
+				DarkTonic.MasterAudio.MasterAudio.PlaySound3DAndForget("UI_Select", this.player.transform);
 			}
 			else
 			{
-				DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("UI_Select", 1f, null, 0f, null);
+				DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("UI_Select");
 			}
 			Common.startConversation = false;
 			Common.startEndConversation = false;
@@ -1529,11 +1529,11 @@ public class UI_Controller : MonoBehaviour
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("Score", Common.playerScore);
 			if (Common.Option_3DSound == 1)
 			{
-				DarkTonic.MasterAudio.MasterAudio.PlaySound3DAndForget("UI_Select", this.player.transform, false, 1f, null, 0f, null);
+				DarkTonic.MasterAudio.MasterAudio.PlaySound3DAndForget("UI_Select", this.player.transform);
 			}
 			else
 			{
-				DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("UI_Select", 1f, null, 0f, null);
+				DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("UI_Select");
 			}
 			Common.startConversation = false;
 			Common.startEndConversation = false;

@@ -5,9 +5,9 @@ namespace DarkTonic.MasterAudio
 	{
 		static bool muted;
 
-		public static void PlaySoundAndForget(string sType, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f, string variationName = null) => Play("sound " + sType);
+		public static void PlaySoundAndForget(string sType) => Play("sound " + sType);
 
-		public static void PlaySound3DAndForget(string sType, UnityEngine.Transform sourceTrans, bool attachToSource = false, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f, string variationName = null) => Play("sound " + sType);
+		public static void PlaySound3DAndForget(string sType, UnityEngine.Transform sourceTrans) => Play("sound " + sType);
 
 		public static void StartPlaylist(string playlistName) => Play("playlist " + playlistName);
 
