@@ -1106,18 +1106,18 @@ public class UI_Controller : MonoBehaviour
 
 	private void GameEndResult()
 	{
-		Light component = GameObject.Find("Directional light").GetComponent<Light>();
+		Light directionalLight = GameObject.Find("Directional light").GetComponent<Light>();
 		if (Common.Option_VR == 0)
 		{
 			if (this.gameWinorOver == "GameWin")
 			{
-				component.transform.localPosition = new UnityEngine.Vector3(0.53f, 2.05f, 0.88f);
-				component.transform.localEulerAngles = new UnityEngine.Vector3(35.23f, -28.94f, 6.1f);
+				directionalLight.transform.localPosition = new Vector3(0.53f, 2.05f, 0.88f);
+				directionalLight.transform.localEulerAngles = new Vector3(35.23f, -28.94f, 6.1f);
 			}
 			else
 			{
-				component.transform.localPosition = new UnityEngine.Vector3(0.53f, 2.05f, 0.88f);
-				component.transform.localEulerAngles = new UnityEngine.Vector3(15.29f, -110.79f, 17.02f);
+				directionalLight.transform.localPosition = new Vector3(0.53f, 2.05f, 0.88f);
+				directionalLight.transform.localEulerAngles = new Vector3(15.29f, -110.79f, 17.02f);
 			}
 		}
 		this.actionLiftButton.SetActive(false);
