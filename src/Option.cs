@@ -557,10 +557,7 @@ public class Option : MonoBehaviour
 		
 		if(Common.Option_VR==0 && Common.Option_ControllerType==0)
 		{
-			if(Common.screenSizeHeight>800)
-				Screen.SetResolution(Common.screenSizeWidth,Common.screenSizeHeight, true);
-			else
-				Screen.SetResolution(Common.screenSizeWidth,Common.screenSizeHeight, true);
+			Screen.SetResolution(Common.screenSizeWidth,Common.screenSizeHeight, true);
 		}
 		
 		QualitySettings.SetQualityLevel(2, true);
